@@ -266,7 +266,7 @@ public static class Scenes
         var skull = s.AddComponent<SkullBoss>();
         skull.waypoints = new[] { 14f, 26f, 20f }.Select((x, i) => Obj("Waypoint" + (i + 1), x, 4).transform).ToArray();
         skull.speed = 0.05f;
-        skull.shootPoint = Obj("ShootPoint", 0, -1.2f, s).transform;
+        skull.shootPoint = Obj("ShootPoint", 0, -0.5f, s).transform;
         GameObject spell = Engine.Prefab("SkullSpell");
         spell.tag = "SpellTag";
         spell.AddComponent<BoxCollider2D>().isTrigger = true;
@@ -277,6 +277,6 @@ public static class Scenes
         skull.skullBossMain = Obj("SkullFace", parent: s);
         skull.skullBossMain.AddComponent<SpriteRenderer>().sprite = skull.skullClose;
         GameObject walker = Box("Enemy", 50, 4, 1, 1, "Enemy", true);
-        walker.AddComponent<MonsterBoss>().speed = -1;
+        walker.AddComponent<MonsterBoss>().speed = -0.5f;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -40,4 +41,10 @@ public abstract class GameTest : IDisposable
     protected static void Click(string name) => Program.Click(name);
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected static string Scene => SceneManager.GetActiveScene().name;
+    protected static PlayerController Player => PlayerController.instance;
+    protected static Vector3 At(string name) => Find(name).transform.position;
+    protected static void Put(float x, float y = 0.5f) => Player.transform.position = new Vector3(x, y);
+    protected static void Wait(float seconds) => Engine.Run(seconds);
+    protected static int Clones(string name) => UnityEngine.Object.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)");
+    protected int Lines(string start) => log.ToString().Split('\n').Count(l => l.StartsWith(start));
 }

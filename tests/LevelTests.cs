@@ -10,13 +10,7 @@ using Object = UnityEngine.Object;
 
 public class LevelTests : GameTest
 {
-    static PlayerController Player => PlayerController.instance;
-    static Vector3 At(string name) => Find(name).transform.position;
-    static void Put(float x, float y = 0.5f) => Player.transform.position = new Vector3(x, y);
-    static void Wait(float seconds) => Engine.Run(seconds);
-    static int Clones(string name) => Object.FindObjectsOfType<Transform>().Count(t => t.name == name + "(Clone)");
     static bool MusicPlaying => Find("BackgroundMusic").GetComponent<AudioSource>().isPlaying;
-    int Lines(string start) => log.ToString().Split('\n').Count(l => l.StartsWith(start));
 
     [Fact]
     public void LevelStartsFromLevelSelectWithTimeBannerAndHud()
