@@ -237,7 +237,7 @@ public static class Scenes
         gun.shootTime = 0.3f;
         gun.playerShootPoint = Obj("ShootPoint", 0.7f, 0, p).transform;
         gun.playerSlider = Part<Slider>("PlayerSlider");
-        gun.hitParticles = Part<ParticleSystem>("PlayerHitParticles");
+        gun.hitParticles = Part<ParticleSystem>("PlayerHitParticles", p);
         gun.playerShootSound = Part<AudioSource>("PlayerShootSound");
         gun.playerHitSound = Part<AudioSource>("PlayerHitSound");
 
@@ -250,7 +250,7 @@ public static class Scenes
         boss.chanceShoot = 3;
         boss.door = Obj("Door", 30, 1);
         boss.bossKingSlider = Part<Slider>("BossSlider");
-        boss.hitParticles = Part<ParticleSystem>("BossHitParticles");
+        boss.hitParticles = Part<ParticleSystem>("BossHitParticles", king);
         boss.finalBlast = Part<ParticleSystem>("FinalBlast");
         boss.finalBlast.transform.position = king.transform.position;
         boss.bossKingHitSound = Part<AudioSource>("BossHitSound");

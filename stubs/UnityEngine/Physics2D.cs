@@ -43,10 +43,11 @@ namespace UnityEngine
             List<BoxCollider2D> boxes = Object.FindObjectsOfType<BoxCollider2D>().ToList();
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
-                float bottom = body.GetComponent<BoxCollider2D>() is BoxCollider2D b ? b.Min.y : 0;
+                var box = body.GetComponent<BoxCollider2D>();
+                float bottom = box != null ? box.Min.y : 0;
                 body.velocity = new Vector2(body.velocity.x, body.velocity.y + gravity.y * body.gravityScale * dt);
                 body.transform.position += (Vector3)body.velocity * dt;
-                if (!(body.GetComponent<BoxCollider2D>() is BoxCollider2D box) || box.isTrigger || body.velocity.y > 0) continue;
+                if (box == null || box.isTrigger || body.velocity.y > 0) continue;
                 // A falling body that was above a static box is placed on top of it.
                 foreach (BoxCollider2D ground in boxes.Where(g => !g.isTrigger && g.GetComponent<Rigidbody2D>() == null))
                     if (Overlap(box, ground, 0) && bottom >= ground.Max.y - Touch)
