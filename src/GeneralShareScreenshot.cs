@@ -32,6 +32,7 @@ public class GeneralShareScreenshot : MonoBehaviour {
 		screenTexture.Apply ();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG ();
+		Destroy (screenTexture);
 		// The filename is precise to the second, so two shares in the same second write the same
 		// file.
 		string destination = Path.Combine (Application.persistentDataPath, System.DateTime.Now.ToString ("yyyy-MM-dd-HHmmss") + ".png");

@@ -72,12 +72,6 @@ public class PlayerController : MonoBehaviour
             isJump = false;
         }
 
-        //for jump on space key so you can play on windows platform
-        if (Input.GetKeyDown("space") && isGrounded == true)
-        {
-            isJump = true;
-        }
-
         //rotation on jump
         if (myRigidbody.velocity.y > 1f && !isGrounded)
         {
@@ -97,6 +91,16 @@ public class PlayerController : MonoBehaviour
             }
         }
 
+    }
+
+    // Key-down holds for one rendered frame only, so it is read here and not in FixedUpdate
+    void Update()
+    {
+        //for jump on space key so you can play on windows platform
+        if (Input.GetKeyDown("space") && isGrounded == true)
+        {
+            isJump = true;
+        }
     }
 
     //Mobile controls

@@ -32,6 +32,17 @@ public class StickNailAI : MonoBehaviour
         // after the player crosses the range.
         objectToMove.transform.position = Vector3.MoveTowards(objectToMove.transform.position, currentTarget, moveSpeed * Time.deltaTime);
 
+        // At either end point the nail heads back to the other one.
+        if (objectToMove.transform.position == endPoint.position)
+        {
+            currentTarget = startPoint.position;
+        }
+
+        if (objectToMove.transform.position == startPoint.position)
+        {
+            currentTarget = endPoint.position;
+        }
+
         Debug.DrawLine(new Vector3(transform.position.x - playerRange, transform.position.y, transform.position.z), new Vector3(transform.position.x + playerRange, transform.position.y, transform.position.z));
 
         // Only x is tested. The player's height is ignored, and both edges are exclusive.
