@@ -41,6 +41,7 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<BoxCollider2D> boxes = Object.FindObjectsOfType<BoxCollider2D>().ToList();
+            List<BoxCollider2D> grounds = boxes.Where(g => !g.isTrigger && g.GetComponent<Rigidbody2D>() == null).ToList();
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 var box = body.GetComponent<BoxCollider2D>();
@@ -49,7 +50,7 @@ namespace UnityEngine
                 body.transform.position += (Vector3)body.velocity * dt;
                 if (box == null || box.isTrigger || body.velocity.y > 0) continue;
                 // A falling body that was above a static box is placed on top of it.
-                foreach (BoxCollider2D ground in boxes.Where(g => !g.isTrigger && g.GetComponent<Rigidbody2D>() == null))
+                foreach (BoxCollider2D ground in grounds)
                     if (Overlap(box, ground, 0) && bottom >= ground.Max.y - Touch)
                     {
                         body.transform.position += new Vector3(0, ground.Max.y - box.Min.y);
