@@ -10,7 +10,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts the game as the example does, on fresh saved progress in a temp folder, with
-// what the stand-ins log kept in `log`.
+// the same random draws, and with what the stand-ins log kept in `log`.
 public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter log = new StringWriter();
@@ -21,6 +21,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         PlayerPrefs.DeleteAll();
+        UnityEngine.Random.InitState(1);
         Advertisement.isSupported = true;
         Advertisement.isInitialized = false;
         Console.SetOut(log);

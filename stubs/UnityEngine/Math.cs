@@ -79,7 +79,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static readonly System.Random rng = new System.Random();
+        private static System.Random rng = new System.Random();
+        public static void InitState(int seed) => rng = new System.Random(seed);
         // The int overload leaves out max.
         public static int Range(int min, int max) => rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
