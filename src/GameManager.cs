@@ -12,7 +12,7 @@ public class GameManager : MonoBehaviour
 {
     public static GameManager instance; //Give this same name to Managers
 
-    public int flowerCountount;
+    public int flowerCount;
     public GameObject[] flowerHUD;
 
     public Text livesText;
@@ -116,7 +116,7 @@ public class GameManager : MonoBehaviour
         PlayerController.instance.gameObject.SetActive(true);
         
         //reset flower count
-        flowerCountount = 0;
+        flowerCount = 0;
 
         // Flowers collected before the death are lost. HUD() turns the icons back on as the count
         // grows again.
@@ -177,10 +177,10 @@ public class GameManager : MonoBehaviour
         }
 
         //save flower count
-        if (PlayerPrefs.GetInt("Level" + currentLevel + "_fCount") < flowerCountount)
+        if (PlayerPrefs.GetInt("Level" + currentLevel + "_fCount") < flowerCount)
         {
             // Keeps only the best flower count, which drives the stars in the level menu.
-            PlayerPrefs.SetInt("Level" + currentLevel + "_fCount", flowerCountount);
+            PlayerPrefs.SetInt("Level" + currentLevel + "_fCount", flowerCount);
         }
 
         //call ad onLevel finish
@@ -191,7 +191,7 @@ public class GameManager : MonoBehaviour
     {
         // flowerHUD needs at least as many icons as a level has flowers, or this indexes past the
         // array.
-        for (int i = 0; i < flowerCountount; i++)
+        for (int i = 0; i < flowerCount; i++)
         {
             flowerHUD[i].SetActive(true);
         }

@@ -129,7 +129,7 @@ public class PlayerController : MonoBehaviour
         if(other.tag == "FlowerPickup")
         {
             // The count is not capped here. The HUD needs an icon for each flower.
-            GameManager.instance.flowerCountount = GameManager.instance.flowerCountount + 1;
+            GameManager.instance.flowerCount = GameManager.instance.flowerCount + 1;
 
             other.gameObject.SetActive(false);
             GameManager.instance.FlowerPickParticles();

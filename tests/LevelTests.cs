@@ -73,7 +73,7 @@ public class LevelTests : GameTest
         Start("Level1");
         Put(2.9f);
         Wait(0.1f);
-        Assert.Equal(1, GameManager.instance.flowerCountount);
+        Assert.Equal(1, GameManager.instance.flowerCount);
         Assert.NotNull(Find("FlowerIcon1"));
         Assert.Null(Find("FlowerIcon2"));
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("FlowerPickup").Length);
@@ -96,7 +96,7 @@ public class LevelTests : GameTest
         Wait(0.2f);
         Assert.True(Player.gameObject.activeSelf);
         Assert.Equal(new Vector3(0, 0.5f), Player.transform.position);
-        Assert.Equal(0, GameManager.instance.flowerCountount);
+        Assert.Equal(0, GameManager.instance.flowerCount);
         Assert.Null(Find("FlowerIcon1"));
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("FlowerPickup").Length);
     }
