@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
         CheckCurrentLevel();
 
         admobdemo.instance.RemoveBannerAd();
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     // Update is called once per frame

@@ -31,7 +31,7 @@ public class GroundCanon : MonoBehaviour
             // 10 never.
             if (Random.Range(0, 10) >= chanceShoot)
             {
-                GameObject _bullet = Instantiate(cannonProjectile, shootPoint.position, Quaternion.identity) as GameObject;          
+                Instantiate(cannonProjectile, shootPoint.position, Quaternion.identity);          
                 cannonAnimator.SetTrigger("CannonTrigger");
 
             }

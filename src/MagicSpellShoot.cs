@@ -46,7 +46,7 @@ public class MagicSpellShoot : MonoBehaviour
             // The roll is 0..9. It fires when the roll is at least chanceShoot.
             if (Random.Range(0, 10) >= chanceShoot)
             {
-                GameObject _bullet = Instantiate(magicSpellProjectile, shootPoint.position, Quaternion.identity) as GameObject;
+                Instantiate(magicSpellProjectile, shootPoint.position, Quaternion.identity);
             }
         }
 

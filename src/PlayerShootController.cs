@@ -43,7 +43,7 @@ public class PlayerShootController : MonoBehaviour
             // The roll is 0..9. It fires when the roll is at least chanceShoot.
             if (Random.Range(0, 10) >= chanceShoot)
             {
-                GameObject _bullet = Instantiate(playerShootProjectile, playerShootPoint.position, Quaternion.identity) as GameObject;
+                Instantiate(playerShootProjectile, playerShootPoint.position, Quaternion.identity);
                 playerShootSound.Play();
             }
         }

@@ -13,7 +13,7 @@ public class ShootArrowController : MonoBehaviour
             Destroy(gameObject, 4f);
 
         // Arrows vanish while the player is hidden, so none are left at respawn.
-        if(!PlayerController.instance.gameObject.gameObject.activeInHierarchy)
+        if(!PlayerController.instance.gameObject.activeInHierarchy)
         {
             Destroy(gameObject);
         }

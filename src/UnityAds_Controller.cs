@@ -28,10 +28,8 @@ public class UnityAds_Controller : MonoBehaviour
     void Start()
     {
         instance = this;
-        string gameId = null;
-
         // Only the Android id is used, whatever the platform.
-        gameId = androidGameId;
+        string gameId = androidGameId;
 
         // This guard keeps scene reloads from initializing the SDK a second time.
         if (Advertisement.isSupported && !Advertisement.isInitialized)
