@@ -156,7 +156,7 @@ public class GameManager : MonoBehaviour
         // currentLevel at 0.
         for (int i = 1; i < levelAmount; i++)
         {
-            if (SceneManager.GetActiveScene().name == "Level" + i) //check the PlayerPercs key
+            if (SceneManager.GetActiveScene().name == "Level" + i) //check the PlayerPrefs key
             {
                 currentLevel = i;
             }
